@@ -8,7 +8,7 @@ namespace De.Elranix.Core.Connect
 {
     public enum ResponseStatus
     {
-        Ok = 0,
+        OK = 0,
         BadRequest = 10,
         LoginError = 20,
         BadResponse = 30,

@@ -12,7 +12,7 @@ namespace De.Elranix.Core.Connect.Transfer
 	/// <revision $Rev$ </revision>
 	public class HttpsDataDeliveryHandler : HttpsRequestHandler 
 	{
-		private static ClientLogger log = new ClientLogger("HttpsProtocolRequestHandler");
+		private static ClientLogger log = new ClientLogger("HttpsDataDeliveryHandler");
 
 		private DataDelivery request;
 	

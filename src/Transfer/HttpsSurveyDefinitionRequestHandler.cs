@@ -12,7 +12,7 @@ namespace De.Elranix.Core.Connect.Transfer
 	/// <revision $Rev$ </revision>
 	public class HttpsSurveyDefinitionRequestHandler : HttpsRequestHandler 
 	{
-		private static ClientLogger log = new ClientLogger("HttpsProtocolRequestHandler");
+		private static ClientLogger log = new ClientLogger("HttpsSurveyDefinitionRequestHandler");
 
         private SurveyDefinitionRequest request;
 	

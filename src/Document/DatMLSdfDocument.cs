@@ -1,0 +1,9 @@
+namespace De.Elranix.Core.Connect.Document
+{
+    /// <summary>
+    /// DatML/SDF-Dokument: Erhebungsdefinition
+    /// </summary>
+    public class DatMLSdfDocument : DatMLDocument
+    {
+    }
+}
