@@ -19,6 +19,7 @@ namespace De.Elranix.Core.Connect.Tests
     public static class TestEnvironment
     {
         public static readonly int Port = FreePort();
+        public static readonly int ListenerPort = FreePort();
         public static readonly string ResDir = Path.Combine(Path.GetTempPath(), "connect-tests-" + Guid.NewGuid().ToString("N"));
         public static readonly string LogFile = Path.Combine(ResDir, "client.log");
 
@@ -26,9 +27,10 @@ namespace De.Elranix.Core.Connect.Tests
         internal static void Initialize()
         {
             Directory.CreateDirectory(ResDir);
-            // CORE2 is reachable only through a proxy: its host name can never be resolved.
-            File.WriteAllText(Path.Combine(ResDir, ServerAddress.FILE_NAME),
-                "# Testadressen\nCORE1.https=http://127.0.0.1:" + Port + "/\nCORE2.https=http://core2.invalid/\n");
+            // CORE2 is reachable only through a proxy: its host name can never be resolved. CORE3 is
+            // a listener of a test that answers without a valid X-Status.
+            File.WriteAllText(Path.Combine(ResDir, ServerAddress.FILE_NAME), "# Testadressen\nCORE1.https=http://127.0.0.1:" + Port
+                + "/\nCORE2.https=http://core2.invalid/\nCORE3.https=http://127.0.0.1:" + ListenerPort + "/\n");
             Environment.SetEnvironmentVariable(ClientConfig.RES_DIR, ResDir);
             Environment.SetEnvironmentVariable(ClientConfig.LOG_LEVEL, "2");
             Environment.SetEnvironmentVariable(ClientConfig.LOG_FILE, LogFile);
