@@ -122,9 +122,15 @@ namespace De.Elranix.Core.Connect.Transfer
 			// A non-success HTTP status throws WebException here, so no status event is raised and
 			// the response is not closed on that path.
 			WebResponse webResponse = webRequest.GetResponse();
-			response = requestHandler.GetResponse(webResponse);
-			FireStatusChanged(this, new ClientStatusInfo(ClientStatus.ClosingConnection, "Abbauen der Verbindung"));
-			webResponse.Close();
+			try
+			{
+				response = requestHandler.GetResponse(webResponse);
+				FireStatusChanged(this, new ClientStatusInfo(ClientStatus.ClosingConnection, "Abbauen der Verbindung"));
+			}
+			finally
+			{
+				webResponse.Close();
+			}
 
 			return response;
 		}
