@@ -2,8 +2,6 @@
  * Gives each server response outcome an explicit integer; casting an unnamed integer to this enum
  * does not throw, and Unknown holds -1.
  */
-using System.Resources;
-
 namespace De.Elranix.Core.Connect
 {
     public enum ResponseStatus
